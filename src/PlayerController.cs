@@ -496,6 +496,10 @@ public class PlayerController : MonoBehaviour
             wallSlideBehaviour.WallSlide(rigidBody, verticalInput);
         }
 
+        if (triggeredJump)
+        {
+            currentJumpCooldown = jumpCooldown;
+        }
         currentJumpCooldown = jumpBehaviour.HandleJumpCooldown(currentJumpCooldown);
 
         // End-of-step bookkeeping. The contact normal becomes next step's previous normal, then is
