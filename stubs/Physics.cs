@@ -213,6 +213,7 @@ namespace UnityEngine
         public static void Simulate(float step)
         {
             Collider[] colliders = Object.FindObjectsOfType<Collider>();
+            Collider[] solids = colliders.Where(c => !c.isTrigger && !c.attachedRigidbody).ToArray();
             foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
             {
                 if (body.useGravity)
@@ -222,7 +223,7 @@ namespace UnityEngine
                 body.position += body.velocity * step;
                 foreach (Collider own in colliders.Where(c => !c.isTrigger && c.attachedRigidbody == body))
                 {
-                    foreach (Collider solid in colliders.Where(c => !c.isTrigger && !c.attachedRigidbody))
+                    foreach (Collider solid in solids)
                     {
                         if (Overlap(own, solid, 0, out int axis, out float depth, out float sign))
                         {

@@ -5,8 +5,6 @@ using Xunit;
 
 public class CollectTests : SceneTest
 {
-    private static RessourceManager Ressources => Singleton<RessourceManager>.Instance;
-
     [Fact]
     public void CollectiblesAddTheirAmountAndAreRemoved()
     {

@@ -8,8 +8,6 @@ using Xunit;
 /// </summary>
 public class PlayerTests : SceneTest
 {
-    private static PollutionManager Pollution => Singleton<PollutionManager>.Instance;
-
     /// <summary>
     /// Runs a frame; true when the player jumped in it.
     /// </summary>

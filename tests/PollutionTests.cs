@@ -4,8 +4,6 @@ using Xunit;
 
 public class PollutionTests : SceneTest
 {
-    private static PollutionManager Pollution => Singleton<PollutionManager>.Instance;
-
     [Fact]
     public void PollutionAddsUpAndEachChangeRaisesTheEvent()
     {

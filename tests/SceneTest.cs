@@ -12,6 +12,9 @@ public abstract class SceneTest
 {
     protected const int GroundMask = 1 << Program.GroundLayer;
 
+    protected static PollutionManager Pollution => Singleton<PollutionManager>.Instance;
+    protected static RessourceManager Ressources => Singleton<RessourceManager>.Instance;
+
     protected SceneTest()
     {
         SceneManager.LoadScene(0);
