@@ -116,7 +116,7 @@ public static class Program
         controller.slopeBehaviour.escapeVelocity = 1;
         controller.slopeBehaviour.escapeVelocityPinAngleRange = new Vector2(10, 60);
         controller.jetPackBehaviour = player.AddComponent<JetPackBehaviour>();
-        controller.jetPackBehaviour.thrust = 35;
+        controller.jetPackBehaviour.thrust = 70;
         controller.dashBehaviour = player.AddComponent<DashBehaviour>();
         controller.dashBehaviour.dashDuration = 0.2f;
         controller.dashBehaviour.dashCooldown = 1;

@@ -12,6 +12,14 @@ public class ParticlePollutionReplacer : MonoBehaviour
         manager.OnPollutionAmount += ChangeSprite;
         pSys = GetComponent<ParticleSystem>();
     }
+    private void OnEnable()
+    {
+        // Start subscribes the first time; this subscribes again after a disable.
+        if (manager)
+        {
+            manager.OnPollutionAmount += ChangeSprite;
+        }
+    }
     private void OnDisable()
     {
         manager.OnPollutionAmount -= ChangeSprite;

@@ -452,6 +452,7 @@ public class PlayerController : MonoBehaviour
                 if (isOnWall && isGrounded == false && isWallJupedBlocked == false)
                 {
                     wallJumpBehviour.WallJump(rigidBody, groundLayer);
+                    currentJumpGracePeriod = 0;
                 }
                 else if (isWallJupedBlocked == false || isOnWall == false)
                 {
@@ -667,6 +668,7 @@ public class PlayerController : MonoBehaviour
                 if (isOnWall && isGrounded == false && isWallJupedBlocked == false)
                 {
                     wallJumpBehviour.WallJump(rigidBody, groundLayer);
+                    currentJumpGracePeriod = 0f;
                     return;
                 }
                 else if (isWallJupedBlocked == false || isOnWall == false)

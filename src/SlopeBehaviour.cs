@@ -174,7 +174,7 @@ public class SlopeBehaviour : MonoBehaviour
             //the player's velocity is changed twice here
             rigidBody.velocity = ((rigidBody.velocity - (contactNormal * downwardVelocity)).normalized * velocityMagnitudeOnSlopeBeforeNormalFlip);
             Debug.Log("speedOfOldNormalAlongNewNormal: " + speedOfOldNormalOnSlope);
-            rigidBody.velocity += (speedOfNewNormalAlongOldNormal);
+            rigidBody.velocity += (speedOfOldNormalAlongNewNormal);
         }
     }
     /// <summary>

@@ -57,7 +57,7 @@ public class WallSlideBehaviour : MonoBehaviour, IWallSlideBehaviour
             float deceleration = Mathf.Min(Mathf.Abs(accelRate), Mathf.Abs(maxDeceleration));
             if (Mathf.Abs(rigidBody.velocity.y) < Mathf.Abs(targetVelocity)) // accelerate wenn man unter targetVelocity ist
             {
-                return -1 * Mathf.Abs(deceleration);
+                return Mathf.Abs(deceleration);
             }
             else if(Mathf.Abs(rigidBody.velocity.y) == Mathf.Abs(targetVelocity))
             {

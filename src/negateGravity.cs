@@ -15,11 +15,10 @@ public class negateGravity : MonoBehaviour
     }
 
     /// <summary>
-    /// The default ForceMode.Force is divided by mass, so this offsets gravity exactly only at mass
-    /// 1.
+    /// ForceMode.Acceleration ignores mass, so this offsets gravity exactly at any mass.
     /// </summary>
     void FixedUpdate()
     {
-        GetComponent<Rigidbody>().AddForce(-Physics.gravity);
+        GetComponent<Rigidbody>().AddForce(-Physics.gravity, ForceMode.Acceleration);
     }
 }

@@ -81,6 +81,17 @@ public class PlayerTests : SceneTest
         Frames(100);
         // At the top of the jump the landing is further away than the grace period.
         Assert.False(JumpsAfterPressWhileFalling(player, 99));
+
+        // A kept press used for a wall jump is used up: the player, drifting back to the wall,
+        // does not jump again.
+        Frames(100);
+        player.jumpGracePeriod = 2;
+        Program.Box("Wall", player.transform.position + new Vector3(2, 2, 0), new Vector3(1, 4, 1)).layer = Program.GroundLayer;
+        Input.SetAxis("Horizontal", 1);
+        Assert.True(PressJump(player));
+        Program.Frame();
+        Assert.False(PressJump(player));
+        Assert.Equal(1, Enumerable.Range(0, 100).Count(_ => Jumped(player)));
     }
 
     [Fact]

@@ -27,14 +27,15 @@ public class WallAndSlopeTests : SceneTest
     }
 
     [Theory]
-    [InlineData(0f, -2f)]
-    [InlineData(1f, -1f)]
-    [InlineData(-1f, -6f)]
-    public void WallSlideDrivesTheFallSpeedToTheTargetOfItsInput(float verticalInput, float target)
+    [InlineData(-4f, 0f, -2f)]
+    [InlineData(-4f, 1f, -1f)]
+    [InlineData(-0.5f, 1f, -1f)]
+    [InlineData(-4f, -1f, -6f)]
+    public void WallSlideDrivesTheFallSpeedToTheTargetOfItsInput(float startSpeed, float verticalInput, float target)
     {
         PlayerController player = Program.CreatePlayer(Vector3.zero);
         Rigidbody body = player.GetComponent<Rigidbody>();
-        body.velocity = new Vector3(0, -4, 0);
+        body.velocity = new Vector3(0, startSpeed, 0);
 
         for (int i = 0; i < 100; i++)
         {
@@ -90,5 +91,6 @@ public class WallAndSlopeTests : SceneTest
         Assert.False(player.slopeBehaviour.ResolveGroundPin(Vector3.up, Vector3.up, body));
         body.velocity = new Vector3(4, 0.8f, 0);
         Assert.True(player.slopeBehaviour.ResolveGroundPin(Vector3.up, Vector3.up, body));
+        Assert.Equal(new Vector3(4, 0, 0), body.velocity);
     }
 }
