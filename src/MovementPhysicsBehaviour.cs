@@ -7,7 +7,7 @@ public class MoveWithMovePosition : MovementPhysicsBehaviour
 
 
 
-    public override void ApplyMovement(Rigidbody velocity)
+    public override void ApplyMovement(Rigidbody rigidBody)
     {
 
     }
@@ -18,5 +18,5 @@ public class MoveWithMovePosition : MovementPhysicsBehaviour
 /// </summary>
 public abstract class MovementPhysicsBehaviour : ScriptableObject
 {
-    public abstract void ApplyMovement(Rigidbody velocity);
+    public abstract void ApplyMovement(Rigidbody rigidBody);
 }

@@ -398,9 +398,9 @@ public class PlayerController : MonoBehaviour
 
                 if (slopeBehaviour.negateGravityOnSlope)
                 {
-                    var downForce = slopeBehaviour.NegateGravity(groundCollisionNormal, 1);
+                    var negatedGravity = slopeBehaviour.NegateGravity(groundCollisionNormal, 1);
 
-                    rigidBody.AddForce(downForce, ForceMode.Acceleration);
+                    rigidBody.AddForce(negatedGravity, ForceMode.Acceleration);
                 }
             }
             else
@@ -574,8 +574,8 @@ public class PlayerController : MonoBehaviour
                 // Speed is |vx| plus acceleration, capped at max. For example, vx 2, acceleration
                 // 3 and max 4 give 4. At input 1 and dt 0.02 the body moves 0.08 along x, and z is
                 // forced to 0.
-                float targetPosition = Mathf.Min(Mathf.Abs(rigidBody.velocity.x) + moveSettings.horizontalAcceleration, Mathf.Abs(moveSettings.maxHorizontalSpeed));
-                rigidBody.MovePosition(new Vector3(transform.position.x + (horizontalInput * targetPosition * Time.deltaTime), transform.position.y, 0));
+                float targetSpeed = Mathf.Min(Mathf.Abs(rigidBody.velocity.x) + moveSettings.horizontalAcceleration, Mathf.Abs(moveSettings.maxHorizontalSpeed));
+                rigidBody.MovePosition(new Vector3(transform.position.x + (horizontalInput * targetSpeed * Time.deltaTime), transform.position.y, 0));
                 break;
             case moveType.moveWithAddImpulseForce:
 
@@ -591,9 +591,9 @@ public class PlayerController : MonoBehaviour
 
                 currentHorizontalAcceleration *= Time.deltaTime;
 
-                var newVelocity = new Vector3(Mathf.Abs(horizontalInput) * (currentHorizontalAcceleration), 0, 0);
+                var velocityChange = new Vector3(Mathf.Abs(horizontalInput) * (currentHorizontalAcceleration), 0, 0);
 
-                rigidBody.velocity += newVelocity;
+                rigidBody.velocity += velocityChange;
 
                 break;
         }

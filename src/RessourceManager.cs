@@ -32,13 +32,13 @@ public class RessourceManager : Singleton<RessourceManager>
     /// </summary>
     public void AddToUniqueList(GameObject obj)
     {
-        int y = -1;
+        int slot = -1;
         uniqueItemList.Add(obj);
         // Every item is repositioned on each add, not just the new one.
         foreach (GameObject item in uniqueItemList)
         {
-            item.transform.position = pos.position + new Vector3(y * 2, 0, 0);
-            y++;
+            item.transform.position = pos.position + new Vector3(slot * 2, 0, 0);
+            slot++;
         }
         
         
@@ -49,8 +49,8 @@ public class RessourceManager : Singleton<RessourceManager>
     /// </summary>
     public int TransferRessources()
     {
-        int i = ressourceAmount;
+        int transferredAmount = ressourceAmount;
         ressourceAmount = 0;
-        return i;
+        return transferredAmount;
     }
 }

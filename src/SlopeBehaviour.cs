@@ -165,14 +165,14 @@ public class SlopeBehaviour : MonoBehaviour
         Vector3 speedOfOldNormalAlongNewNormal = Vector3.ProjectOnPlane(speedOfNewNormalAlongOldNormal, contactNormal);
         Vector3 speedOfOldNormalOnSlope = speedOfNewNormalAlongOldNormal - speedOfOldNormalAlongNewNormal;
 
-        float downwardVelocity = Vector3.Dot(rigidBody.velocity, contactNormal);
+        float velocityAwayFromGround = Vector3.Dot(rigidBody.velocity, contactNormal);
 
         // A positive dot means the body is moving away from the new ground, which is what pinning
         // removes.
-        if (downwardVelocity > 0) //are we trying to move (at least a little) in the ground's opposite direction
+        if (velocityAwayFromGround > 0) //are we trying to move (at least a little) in the ground's opposite direction
         {
             //the player's velocity is changed twice here
-            rigidBody.velocity = ((rigidBody.velocity - (contactNormal * downwardVelocity)).normalized * velocityMagnitudeOnSlopeBeforeNormalFlip);
+            rigidBody.velocity = ((rigidBody.velocity - (contactNormal * velocityAwayFromGround)).normalized * velocityMagnitudeOnSlopeBeforeNormalFlip);
             Debug.Log("speedOfOldNormalAlongNewNormal: " + speedOfOldNormalOnSlope);
             rigidBody.velocity += (speedOfOldNormalAlongNewNormal);
         }

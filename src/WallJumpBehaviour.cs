@@ -20,12 +20,12 @@ public class WallJumpBehaviour : MonoBehaviour, IWallJumpBehaviour
 
 
         //2) we have two sides to check
-        bool leftCheck = Physics.Raycast(transform.position, transform.right, _wallCheckRadius,
+        bool rightCheck = Physics.Raycast(transform.position, transform.right, _wallCheckRadius,
             wallLayer);
         // Both sides are checked, so a wall on either side allows a jump.
-        bool rightCheck = Physics.Raycast(transform.position, transform.right * -1, _wallCheckRadius,
+        bool leftCheck = Physics.Raycast(transform.position, transform.right * -1, _wallCheckRadius,
             wallLayer);
-        if (leftCheck || rightCheck)
+        if (rightCheck || leftCheck)
         {
             return true;
         }
@@ -35,16 +35,16 @@ public class WallJumpBehaviour : MonoBehaviour, IWallJumpBehaviour
     public void WallJump(Rigidbody rigidBody, LayerMask wallLayer)
     {
         //check walls on both sides
-        bool leftCheck = Physics.Raycast(transform.position, transform.right, _wallCheckRadius, wallLayer);
-        bool rightCheck = Physics.Raycast(transform.position, transform.right * -1, _wallCheckRadius,
+        bool rightCheck = Physics.Raycast(transform.position, transform.right, _wallCheckRadius, wallLayer);
+        bool leftCheck = Physics.Raycast(transform.position, transform.right * -1, _wallCheckRadius,
             wallLayer);
         int wallDirection = 0;
         // If walls are found on both sides, the transform.right wall wins.
-        if (leftCheck)
+        if (rightCheck)
         {
             wallDirection = -1;
         }
-        else if (rightCheck)
+        else if (leftCheck)
         {
             wallDirection = 1;
         }

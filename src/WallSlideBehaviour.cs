@@ -16,8 +16,8 @@ public class WallSlideBehaviour : MonoBehaviour, IWallSlideBehaviour
         // maxWallSlideSpeed.
         if (verticalInput == 0) 
         {
-            float v = CalculateAccelerationToVelocity(-normalWallSlideSpeed, wallSlideAcceleration, wallSlideDecceleration, rigidBody, verticalInput);
-            rigidBody.AddForce(new Vector3(0, -1.0f * v, 0), ForceMode.Acceleration);
+            float acceleration = CalculateAccelerationToVelocity(-normalWallSlideSpeed, wallSlideAcceleration, wallSlideDecceleration, rigidBody, verticalInput);
+            rigidBody.AddForce(new Vector3(0, -1.0f * acceleration, 0), ForceMode.Acceleration);
             // This upward acceleration cancels gravity, so only v changes the slide speed.
             rigidBody.AddForce(new Vector3(0, -1 * Physics.gravity.y,0), ForceMode.Acceleration);
         }
@@ -25,14 +25,14 @@ public class WallSlideBehaviour : MonoBehaviour, IWallSlideBehaviour
         {
             if (verticalInput > 0)
             {
-                float v = CalculateAccelerationToVelocity(-minWallSlideSpeed, wallSlideAcceleration, wallSlideDecceleration, rigidBody, verticalInput);
-                rigidBody.AddForce(new Vector3(0, -1.0f * v, 0), ForceMode.Acceleration);
+                float acceleration = CalculateAccelerationToVelocity(-minWallSlideSpeed, wallSlideAcceleration, wallSlideDecceleration, rigidBody, verticalInput);
+                rigidBody.AddForce(new Vector3(0, -1.0f * acceleration, 0), ForceMode.Acceleration);
                 rigidBody.AddForce(new Vector3(0, -1 * Physics.gravity.y, 0), ForceMode.Acceleration);
             }
             else if(verticalInput < 0)
             {
-                float v = CalculateAccelerationToVelocity(verticalInput * maxWallSlideSpeed, wallSlideAcceleration, wallSlideDecceleration, rigidBody, verticalInput);
-                rigidBody.AddForce(new Vector3(0, verticalInput * v, 0), ForceMode.Acceleration);
+                float acceleration = CalculateAccelerationToVelocity(verticalInput * maxWallSlideSpeed, wallSlideAcceleration, wallSlideDecceleration, rigidBody, verticalInput);
+                rigidBody.AddForce(new Vector3(0, verticalInput * acceleration, 0), ForceMode.Acceleration);
                 rigidBody.AddForce(new Vector3(0, -1 * Physics.gravity.y, 0), ForceMode.Acceleration);
             }
         }
