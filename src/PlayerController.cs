@@ -197,7 +197,7 @@ public class PlayerController : MonoBehaviour
     {
         // Rebuilt every frame, so edits to the public tuning fields during play take effect
         // immediately.
-        groundMoveSettings = new PlayerController.MoveSettings
+        groundMoveSettings = new MoveSettings
         {
             moveType = groundMovementType,
             maxHorizontalSpeed = maxHorizontalGroundSpeed,
@@ -211,7 +211,7 @@ public class PlayerController : MonoBehaviour
             instantaniousDirectionChange = instantaniousGroundDirectionChange
         };
 
-        airMoveSettings = new PlayerController.MoveSettings
+        airMoveSettings = new MoveSettings
         {
             moveType = airMovementType,
             maxHorizontalSpeed = maxHorizontalAirSpeed,
@@ -278,7 +278,7 @@ public class PlayerController : MonoBehaviour
         // direction for dashes and animation.
         if (rigidBody.velocity.x != 0)
         {
-            lastLookDirection = new Vector3(Mathf.Sign(rigidBody.velocity.x) * 1 , 0, 0);
+            lastLookDirection = new Vector3(Mathf.Sign(rigidBody.velocity.x), 0, 0);
         }
         isGrounded = IsGroundedCheck(out groundColliders);
         isOnWall = wallJumpBehviour.IsOnWallCheck(groundLayer, slopeBehaviour.minGroundDotProduct, groundCollisionNormal);
@@ -340,7 +340,7 @@ public class PlayerController : MonoBehaviour
             Vector3 dashDirection = lastLookDirection;
             if (horizontalInput != 0)
             {
-                dashDirection = new Vector3(Mathf.Sign(horizontalInput) * 1, 0, 0);
+                dashDirection = new Vector3(Mathf.Sign(horizontalInput), 0, 0);
             }
 
             currentDashTime = dashBehaviour.Use(rigidBody, dashDirection, currentDashTime, maxHorizontalGroundSpeed);
@@ -354,7 +354,7 @@ public class PlayerController : MonoBehaviour
             Vector3 moveDirection = lastLookDirection;
             if (horizontalInput != 0)
             {
-                moveDirection = new Vector3(Mathf.Sign(horizontalInput) * 1, 0, 0);
+                moveDirection = new Vector3(Mathf.Sign(horizontalInput), 0, 0);
             }
             if (moveDirection == -Vector3.right)
             {

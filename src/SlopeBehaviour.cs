@@ -100,8 +100,7 @@ public class SlopeBehaviour : MonoBehaviour
         {
             Vector3 slopeColliderClosestPoint =
                 groundColl.ClosestPoint(rayCastOrigin);
-            Ray gizmoRay = new Ray(rayCastOrigin, slopeColliderClosestPoint - rayCastOrigin);
-            this.gizmoRay = gizmoRay;
+            gizmoRay = new Ray(rayCastOrigin, slopeColliderClosestPoint - rayCastOrigin);
 
             RaycastHit[] hits = Physics.RaycastAll(rayCastOrigin, slopeColliderClosestPoint - rayCastOrigin,
                 groundDetectionRadius + 1, groundLayer);

@@ -38,7 +38,7 @@ public class StickyGun : MonoBehaviour
             if (Input.GetAxis("Horizontal") != 0)
             {
                 
-                shootDirection = new Vector3(1f * Mathf.Sign(Input.GetAxis("Horizontal")), 0, 0);
+                shootDirection = new Vector3(Mathf.Sign(Input.GetAxis("Horizontal")), 0, 0);
             }
 
 

@@ -14,16 +14,16 @@ public class WallJumpBehaviour : MonoBehaviour, IWallJumpBehaviour
         // Surfaces flat enough to be ground are never treated as walls.
         if (contactNormal.y >= minSlopeDotProduct)
         {
-            //1) if we're on a slope, any "wall" is the slope, so we need to be excluded from wall jumping.
+            //if we're on a slope, any "wall" is the slope, so we need to be excluded from wall jumping.
             return false;
         }
 
 
-        //2) we have two sides to check
+        //we have two sides to check
         bool rightCheck = Physics.Raycast(transform.position, transform.right, _wallCheckRadius,
             wallLayer);
         // Both sides are checked, so a wall on either side allows a jump.
-        bool leftCheck = Physics.Raycast(transform.position, transform.right * -1, _wallCheckRadius,
+        bool leftCheck = Physics.Raycast(transform.position, -transform.right, _wallCheckRadius,
             wallLayer);
         if (rightCheck || leftCheck)
         {
@@ -36,7 +36,7 @@ public class WallJumpBehaviour : MonoBehaviour, IWallJumpBehaviour
     {
         //check walls on both sides
         bool rightCheck = Physics.Raycast(transform.position, transform.right, _wallCheckRadius, wallLayer);
-        bool leftCheck = Physics.Raycast(transform.position, transform.right * -1, _wallCheckRadius,
+        bool leftCheck = Physics.Raycast(transform.position, -transform.right, _wallCheckRadius,
             wallLayer);
         int wallDirection = 0;
         // If walls are found on both sides, the transform.right wall wins.

@@ -17,23 +17,23 @@ public class WallSlideBehaviour : MonoBehaviour, IWallSlideBehaviour
         if (verticalInput == 0) 
         {
             float acceleration = CalculateAccelerationToVelocity(-normalWallSlideSpeed, wallSlideAcceleration, wallSlideDecceleration, rigidBody, verticalInput);
-            rigidBody.AddForce(new Vector3(0, -1.0f * acceleration, 0), ForceMode.Acceleration);
+            rigidBody.AddForce(new Vector3(0, -acceleration, 0), ForceMode.Acceleration);
             // This upward acceleration cancels gravity, so only v changes the slide speed.
-            rigidBody.AddForce(new Vector3(0, -1 * Physics.gravity.y,0), ForceMode.Acceleration);
+            rigidBody.AddForce(new Vector3(0, -Physics.gravity.y,0), ForceMode.Acceleration);
         }
         else
         {
             if (verticalInput > 0)
             {
                 float acceleration = CalculateAccelerationToVelocity(-minWallSlideSpeed, wallSlideAcceleration, wallSlideDecceleration, rigidBody, verticalInput);
-                rigidBody.AddForce(new Vector3(0, -1.0f * acceleration, 0), ForceMode.Acceleration);
-                rigidBody.AddForce(new Vector3(0, -1 * Physics.gravity.y, 0), ForceMode.Acceleration);
+                rigidBody.AddForce(new Vector3(0, -acceleration, 0), ForceMode.Acceleration);
+                rigidBody.AddForce(new Vector3(0, -Physics.gravity.y, 0), ForceMode.Acceleration);
             }
             else if(verticalInput < 0)
             {
                 float acceleration = CalculateAccelerationToVelocity(verticalInput * maxWallSlideSpeed, wallSlideAcceleration, wallSlideDecceleration, rigidBody, verticalInput);
                 rigidBody.AddForce(new Vector3(0, verticalInput * acceleration, 0), ForceMode.Acceleration);
-                rigidBody.AddForce(new Vector3(0, -1 * Physics.gravity.y, 0), ForceMode.Acceleration);
+                rigidBody.AddForce(new Vector3(0, -Physics.gravity.y, 0), ForceMode.Acceleration);
             }
         }
     }
@@ -57,7 +57,7 @@ public class WallSlideBehaviour : MonoBehaviour, IWallSlideBehaviour
             float deceleration = Mathf.Min(Mathf.Abs(accelRate), Mathf.Abs(maxDeceleration));
             if (Mathf.Abs(rigidBody.velocity.y) < Mathf.Abs(targetVelocity)) // accelerate wenn man unter targetVelocity ist
             {
-                return Mathf.Abs(deceleration);
+                return deceleration;
             }
             else if(Mathf.Abs(rigidBody.velocity.y) == Mathf.Abs(targetVelocity))
             {
@@ -65,7 +65,7 @@ public class WallSlideBehaviour : MonoBehaviour, IWallSlideBehaviour
             }
             else // decellerate wenn man ueber targetVelocity ist
             {
-                return -1 * deceleration;
+                return -deceleration;
             }
         }
         else
@@ -83,7 +83,7 @@ public class WallSlideBehaviour : MonoBehaviour, IWallSlideBehaviour
             }
             else
             {
-                return Mathf.Abs(accel);
+                return accel;
             }
         }
     }
