@@ -160,9 +160,9 @@ public class SlopeBehaviour : MonoBehaviour
         float velocityMagnitudeOnSlopeBeforeNormalFlip = Vector3.ProjectOnPlane(rigidBody.velocity, _previousNormal).magnitude;
 
         //calculate the components of the velocity vectors that affect the movement on the slope, and its associated vals.
-        Vector3 speedOfNewNormalAlongOldNormal = rigidBody.velocity - Vector3.ProjectOnPlane(rigidBody.velocity, _previousNormal);
-        Vector3 speedOfOldNormalAlongNewNormal = Vector3.ProjectOnPlane(speedOfNewNormalAlongOldNormal, contactNormal);
-        Vector3 speedOfOldNormalOnSlope = speedOfNewNormalAlongOldNormal - speedOfOldNormalAlongNewNormal;
+        Vector3 speedAlongOldNormal = rigidBody.velocity - Vector3.ProjectOnPlane(rigidBody.velocity, _previousNormal);
+        Vector3 speedOfOldNormalOnSlope = Vector3.ProjectOnPlane(speedAlongOldNormal, contactNormal);
+        Vector3 speedOfOldNormalAlongNewNormal = speedAlongOldNormal - speedOfOldNormalOnSlope;
 
         float velocityAwayFromGround = Vector3.Dot(rigidBody.velocity, contactNormal);
 
@@ -172,8 +172,8 @@ public class SlopeBehaviour : MonoBehaviour
         {
             //the player's velocity is changed twice here
             rigidBody.velocity = ((rigidBody.velocity - (contactNormal * velocityAwayFromGround)).normalized * velocityMagnitudeOnSlopeBeforeNormalFlip);
-            Debug.Log("speedOfOldNormalAlongNewNormal: " + speedOfOldNormalOnSlope);
-            rigidBody.velocity += (speedOfOldNormalAlongNewNormal);
+            Debug.Log("speedOfOldNormalAlongNewNormal: " + speedOfOldNormalAlongNewNormal);
+            rigidBody.velocity += (speedOfOldNormalOnSlope);
         }
     }
     /// <summary>
