@@ -18,7 +18,7 @@ public class WallSlideBehaviour : MonoBehaviour, IWallSlideBehaviour
         {
             float acceleration = CalculateAccelerationToVelocity(-normalWallSlideSpeed, wallSlideAcceleration, wallSlideDecceleration, rigidBody, verticalInput);
             rigidBody.AddForce(new Vector3(0, -acceleration, 0), ForceMode.Acceleration);
-            // This upward acceleration cancels gravity, so only v changes the slide speed.
+            // This upward acceleration cancels gravity, so only acceleration changes the slide speed.
             rigidBody.AddForce(new Vector3(0, -Physics.gravity.y,0), ForceMode.Acceleration);
         }
         else
